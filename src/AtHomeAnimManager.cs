@@ -1,0 +1,9 @@
+using UnityEngine;
+public class AtHomeAnimManager : MonoBehaviour
+{
+    public GameObject FadeIn;
+    private void SceneEnds()
+    {
+        FadeIn.SetActive(true);
+    } 
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class CharacterPass : MonoBehaviour
+{
+    public string password;
+}

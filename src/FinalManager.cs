@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class FinalManager : MonoBehaviour
+{
+    [SerializeField] private Animator _warnText;  
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class ManagerAfterDreamOne : MonoBehaviour
+{
+    public AudioSource _audio;
+    private void PlaySound()
+    {
+        _audio.Play();
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+using UnityEngine.Rendering.PostProcessing;
+
+public class TensionEffectController : MonoBehaviour
+{
+    public PostProcessVolume _volue;
+    public void SetTensionEffect(bool isActive)
+    {
+        _volue.weight += 0.1f;
+    }
+}

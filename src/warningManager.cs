@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class warningManager : MonoBehaviour
+{
+    private void AnimEnd()
+    {
+        gameObject.SetActive(false);
+    }
+}
