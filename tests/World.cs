@@ -1,0 +1,32 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+// The engine stand-in is global state.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Each test starts from an empty world and builds its scene as build index 0.
+public abstract class World
+{
+    protected World() => Host.Reset();
+
+    protected static void Load(Action build, int index = 0)
+    {
+        Host.Scenes[index] = build;
+        SceneManager.LoadScene(index);
+        Host.Frame();
+    }
+
+    // Fills in a field as the editor would, whatever its access.
+    protected static T Set<T>(T target, string field, object value)
+    {
+        target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
+        return target;
+    }
+
+    protected static T Make<T>(string name = null) where T : Component => new GameObject(name ?? typeof(T).Name, typeof(RectTransform)).AddComponent<T>();
+    protected static AudioClip[] Clips(int count) => Enumerable.Range(0, count).Select(i => new AudioClip("clip" + i)).ToArray();
+}
