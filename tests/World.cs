@@ -27,6 +27,16 @@ public abstract class World
         return target;
     }
 
+    protected static object Get(object target, string field) =>
+        target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(target);
+
+    // Runs frames until the condition holds, and fails when it never does.
+    protected static void Until(Func<bool> done, float seconds = 400)
+    {
+        for (int i = 0; i < seconds * 50 && !done(); i++) Host.Frame();
+        Assert.True(done());
+    }
+
     protected static T Make<T>(string name = null) where T : Component => new GameObject(name ?? typeof(T).Name, typeof(RectTransform)).AddComponent<T>();
     protected static AudioClip[] Clips(int count) => Enumerable.Range(0, count).Select(i => new AudioClip("clip" + i)).ToArray();
 }
