@@ -214,6 +214,7 @@ namespace UnityEngine
             Cursor.visible = true;
             Display.main.systemHeight = 1080;
             Host.QuitAsked = false;
+            Host.Scenes.Clear();
         }
     }
 

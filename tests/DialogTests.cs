@@ -10,13 +10,10 @@ public class DialogTests : World
     DialogManagerEvent manager;
     EventManager events;
 
-    // The dialog manager with its text, voice clips and, when asked, the event manager.
+    // The dialog manager and, when asked, the event manager.
     DialogManagerEvent Manager(bool withEvents = true)
     {
-        manager = new GameObject("DialogManager").AddComponent<DialogManagerEvent>();
-        manager._dialogText = Make<Text>();
-        manager._audio = manager.gameObject.AddComponent<AudioSource>();
-        manager._typeAudio = Clips(9);
+        manager = Dialogs();
         if (withEvents) events = new GameObject("EventManager").AddComponent<EventManager>();
         return manager;
     }
@@ -39,8 +36,7 @@ public class DialogTests : World
         GameObject bubble = null, fade = null;
         Load(() =>
         {
-            player = new GameObject("Player").AddComponent<Movement>();
-            player.gameObject.AddComponent<Rigidbody2D>();
+            player = Player();
             bubble = new GameObject("Bubble") { tag = "DialogBubble" };
             fade = new GameObject("FadeIn");
             fade.AddComponent<NextScene>();
@@ -160,7 +156,7 @@ public class DialogTests : World
             Set(events, "_audioClip", new AudioClip("shot"));
             Set(events, "_MakeVisible", shown = new GameObject("Shown"));
             shown.SetActive(false);
-            new GameObject("Player").AddComponent<Movement>().gameObject.AddComponent<Rigidbody2D>();
+            Player();
         });
         manager.StartDialog(Lines("@s@I@N@M@S@T@V@E@p@tHi", "@v@P@A"));
         Assert.Equal("H", Shown);
@@ -196,8 +192,7 @@ public class DialogTests : World
         Movement player = null;
         Load(() =>
         {
-            player = new GameObject("Player").AddComponent<Movement>();
-            player.gameObject.AddComponent<Rigidbody2D>();
+            player = Player();
             ingame = new GameObject("Ingame").AddComponent<DialogManagerIngame>();
             ingame._dialogText = Make<Text>();
             ingame._audio = ingame.gameObject.AddComponent<AudioSource>();

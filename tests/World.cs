@@ -3,6 +3,7 @@ using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 using Xunit;
 
 // The engine stand-in is global state.
@@ -38,5 +39,22 @@ public abstract class World
     }
 
     protected static T Make<T>(string name = null) where T : Component => new GameObject(name ?? typeof(T).Name, typeof(RectTransform)).AddComponent<T>();
+    // A dialog manager with its text, its source and three voices of three type sounds.
+    protected static DialogManagerEvent Dialogs()
+    {
+        var dialogs = new GameObject("DialogManager").AddComponent<DialogManagerEvent>();
+        dialogs._dialogText = Make<Text>();
+        dialogs._audio = dialogs.gameObject.AddComponent<AudioSource>();
+        dialogs._typeAudio = Clips(9);
+        return dialogs;
+    }
+
+    protected static Movement Player()
+    {
+        var player = new GameObject("Player").AddComponent<Movement>();
+        player.gameObject.AddComponent<Rigidbody2D>();
+        return player;
+    }
+
     protected static AudioClip[] Clips(int count) => Enumerable.Range(0, count).Select(i => new AudioClip("clip" + i)).ToArray();
 }
