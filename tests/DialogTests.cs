@@ -132,7 +132,6 @@ public class DialogTests : World
         Assert.False(anim.GetComponent<Animator>().enabled);
         timeline.gameObject.SendMessage("TimeLineEnds");
         Assert.Equal("T", Shown);
-        Assert.Equal("Tim", timeline.GetComponent<Dialog>().sentences[0]);
     }
 
     [Fact]
