@@ -74,9 +74,8 @@ namespace UnityEngine
                 if (o is GameObject g) Kill(g);
                 else if (o is Component c && !c.destroyed)
                 {
-                    c.destroyed = true;
+                    Retire(c);
                     c.gameObject.components.Remove(c);
-                    (c as MonoBehaviour)?.StopAllCoroutines();
                 }
             }
             doomed.Clear();
@@ -115,13 +114,15 @@ namespace UnityEngine
             {
                 g.destroyed = true;
                 objects.Remove(g);
-                foreach (var c in g.components)
-                {
-                    c.destroyed = true;
-                    (c as MonoBehaviour)?.StopAllCoroutines();
-                }
+                foreach (var c in g.components) Retire(c);
             }
             root.transform.Orphan();
+        }
+
+        static void Retire(Component c)
+        {
+            c.destroyed = true;
+            (c as MonoBehaviour)?.StopAllCoroutines();
         }
 
         internal static T Find<T>() where T : Object => FindAll<T>().FirstOrDefault();
