@@ -135,18 +135,18 @@ public class OfficeTests : Office
         var file = spawner._files[0];
         var drag = file.GetComponent<Files_script>();
         int folder = System.Array.IndexOf(tags, file.tag);
+        void Touch(GameObject f, int type) => folders[type].gameObject.SendMessage("OnTriggerStay2D", f.GetComponent<Collider2D>());
 
         drag.OnBeginDrag(Pointer);
         drag.OnDrag(new UnityEngine.EventSystems.PointerEventData { delta = new Vector2(10000, 0) });
         Assert.Equal(1.8f, file.transform.position.x, 3); // (400 / 2 - 40 / 2) at the canvas scale
-        folders[folder].gameObject.SendMessage("OnTriggerStay2D", file.GetComponent<Collider2D>());
+        Touch(file, folder);
         drag.OnEndDrag(Pointer);
-        folders[(folder + 1) % 3].gameObject.SendMessage("OnTriggerStay2D", file.GetComponent<Collider2D>());
+        Touch(file, (folder + 1) % 3);
         Host.Frame();
         Assert.True(file != null); // still held, then dropped on the wrong folder
 
-        foreach (var f in spawner._files.ToList())
-            folders[System.Array.IndexOf(tags, f.tag)].gameObject.SendMessage("OnTriggerStay2D", f.GetComponent<Collider2D>());
+        foreach (var f in spawner._files.ToList()) Touch(f, System.Array.IndexOf(tags, f.tag));
         Host.Frame();
         Assert.True(file == null);
         Assert.Empty(spawner._files);
