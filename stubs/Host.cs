@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine, not Unity's code: the host that plays Unity's part (scenes, frames,
-// input, coroutines, destroys), written from the game's scripts (see shared/ENGINE.md).
+// input, coroutines, destroys), written from the game's scripts.
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine, not Unity's code: objects, components and transforms as the game's
-// scripts call them, written from those callers (see shared/ENGINE.md).
+// scripts call them, written from those callers.
 using System;
 using System.Collections;
 using System.Collections.Generic;

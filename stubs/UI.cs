@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine, not Unity's code: the UI, event-system and event types that the
-// game's scripts call, written from those callers (see shared/ENGINE.md). Nothing is drawn; the host
+// game's scripts call, written from those callers. Nothing is drawn; the host
 // sends pointer events by calling the handlers and submits an InputField through onEndEdit.
 using System;
 using System.Collections.Generic;

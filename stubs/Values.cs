@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine, not Unity's code: the value types, maths and random numbers that the
-// game's scripts use, written from those callers (see shared/ENGINE.md).
+// game's scripts use, written from those callers.
 using System;
 
 namespace UnityEngine
