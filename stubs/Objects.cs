@@ -175,11 +175,7 @@ namespace UnityEngine
             child._parent = this;
             children.Add(child);
         }
-        internal void Orphan()
-        {
-            _parent?.children.Remove(this);
-            _parent = null;
-        }
+        internal void Orphan() => SetParent(null, false);
     }
 
     // Anchors sit at the parent's centre, so the anchored position is the local x and y, and the
