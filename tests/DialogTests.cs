@@ -1,7 +1,6 @@
 using System.Linq;
 using UnityEngine;
 using UnityEngine.Playables;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
@@ -181,7 +180,7 @@ public class DialogTests : World
 
         manager.StartDialog(Lines("@&"));
         Host.Frame();
-        Assert.Equal(1, SceneManager.GetActiveScene().buildIndex);
+        Assert.Equal(1, Scene);
     }
 
     [Fact]
@@ -210,6 +209,6 @@ public class DialogTests : World
         Host.Frame();
         Assert.True(player._IsCanMoving);
         Host.Frame();
-        Assert.Equal(3, SceneManager.GetActiveScene().buildIndex);
+        Assert.Equal(3, Scene);
     }
 }

@@ -1,13 +1,10 @@
 using System.Linq;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
 public class SceneTests : World
 {
-    static int Scene => SceneManager.GetActiveScene().buildIndex;
-
     [Fact]
     public void MenuPlayLoadsTheNextSceneAndExitQuits()
     {

@@ -21,6 +21,8 @@ public abstract class World
         Host.Frame();
     }
 
+    protected static int Scene => SceneManager.GetActiveScene().buildIndex;
+
     // Fills in a field as the editor would, whatever its access.
     protected static T Set<T>(T target, string field, object value)
     {
