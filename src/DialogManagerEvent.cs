@@ -129,25 +129,22 @@ public class DialogManagerEvent : MonoBehaviour
             char letter = sentence[i];
             bool pauseonpunc = false;
 
-            if (_eventManager != null)
+            if (letter == '@' && i + 1 < sentence.Length)
             {
-                if (letter == '@' && i + 1 < sentence.Length)
-                {
-                    char eventCode = sentence[i + 1];
-                    ExecuteEvent(eventCode);
-                    i++;
-                    continue;
-                }
-                if (_skipDialog)
-                {
-                    ProcessRemainingEvents(sentence, i);
+                char eventCode = sentence[i + 1];
+                ExecuteEvent(eventCode);
+                i++;
+                continue;
+            }
+            if (_skipDialog)
+            {
+                ProcessRemainingEvents(sentence, i);
 
-                    _dialogText.text = RemoveEventsFromText(sentence);
-                    break;
-                }
+                _dialogText.text = RemoveEventsFromText(sentence);
+                break;
             }
 
-            _audio.clip = _typeAudio[Random.Range(3 * _audioChar, 2 + 3 * _audioChar)];
+            _audio.clip = _typeAudio[Random.Range(3 * _audioChar, 3 + 3 * _audioChar)];
             _audio.Play();
             _dialogText.text += letter;
 
@@ -173,7 +170,8 @@ public class DialogManagerEvent : MonoBehaviour
     }
     private void ExecuteEvent(char eventCode)
     {
-        _eventManager.DialogEvent(eventCode);
+        if (_eventManager != null)
+            _eventManager.DialogEvent(eventCode);
     }
     private void ProcessRemainingEvents(string text, int startIndex)
     {

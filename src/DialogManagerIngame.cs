@@ -114,7 +114,7 @@ public class DialogManagerIngame : MonoBehaviour
                 break;
             }
 
-            _audio.clip = _typeAudio[Random.Range(3 * _audioChar, 2 + 3 * _audioChar)];
+            _audio.clip = _typeAudio[Random.Range(3 * _audioChar, 3 + 3 * _audioChar)];
             _audio.Play();
             _dialogText.text += letter;
 
@@ -174,6 +174,7 @@ public class DialogManagerIngame : MonoBehaviour
     public void EndDialog()
     {
         _dialogText.text = "";
+        _IsDialogStarted = false;
         if (!_IsPlayerExist)
         {
             _move._IsCanMoving = true;

@@ -15,7 +15,7 @@ public class Mngr_SpawnerFile : MonoBehaviour
         // Если изображений нет, сработает Rnd
         if(_files.Count == 0)
         {
-            for (int i = 0; i < Random.Range(start, end); i++)
+            for (int i = 0, count = Random.Range(start, end); i < count; i++)
             {
                 _files.Add(SpawnUIPrefabRandomly());
                 switch (Random.Range(0, 3))
@@ -44,7 +44,7 @@ public class Mngr_SpawnerFile : MonoBehaviour
             Destroy(file.gameObject);
         }
         _files.Clear();
-        for (int i = 0; i < Random.Range(start, end); i++)
+        for (int i = 0, count = Random.Range(start, end); i < count; i++)
         {
             _files.Add(SpawnUIPrefabRandomly());
             print(_files[i]);

@@ -6,6 +6,9 @@ public class TensionEffectController : MonoBehaviour
     public PostProcessVolume _volue;
     public void SetTensionEffect(bool isActive)
     {
-        _volue.weight += 0.1f;
+        if (isActive)
+            _volue.weight += 0.1f;
+        else
+            _volue.weight = 0f;
     }
 }
